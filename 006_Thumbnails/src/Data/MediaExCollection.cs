@@ -1,0 +1,7 @@
+using System.Collections.ObjectModel;
+namespace Thumbnails.Data
+{
+    public class MediaExCollection : ObservableCollection<MediaEx>
+    {
+    }
+}
