@@ -32,6 +32,10 @@ namespace UserManagement
             {
                 LastVisit=null;
             }
+            catch(IndexOutOfRangeException)
+            {
+                LastVisit=null;
+            }
         }
 
         public void SetLastVisit()
@@ -75,7 +79,7 @@ namespace UserManagement
         }
         public override bool Equals(Object obj)
         {
-            return (this==(User)obj);
+            return (this==(obj as User));
         }
         public override int GetHashCode()
         {

@@ -29,6 +29,10 @@ namespace UserManagement
             {
                 LastVisit = null;
             }
+            catch (IndexOutOfRangeException)
+            {
+                LastVisit = null;
+            }
         }
 
         public string Name { get; set; }
@@ -72,7 +76,7 @@ namespace UserManagement
 
         public override bool Equals(object obj)
         {
-            return this == (User)obj;
+            return this == (obj as User);
         }
 
         public override int GetHashCode()

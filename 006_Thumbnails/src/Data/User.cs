@@ -32,6 +32,10 @@ namespace Thumbnails.Data
             {
                 LastVisit = null;
             }
+            catch (IndexOutOfRangeException)
+            {
+                LastVisit = null;
+            }
         }
         public void SetLastVisit()
         {
@@ -65,7 +69,7 @@ namespace Thumbnails.Data
         }
         public override bool Equals(object obj)
         {
-            return (this == (User)obj);
+            return (this == (obj as User));
         }
         public override int GetHashCode()
         {
