@@ -1,5 +1,6 @@
 [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode = System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Allowed)]
 [System.ServiceModel.ServiceContract(Namespace = "http://www.galasoft.ch")]
+[System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.Single, ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Single)]
 public class UserManagementService
 {
     [System.ServiceModel.OperationContract]
