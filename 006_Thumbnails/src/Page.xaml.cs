@@ -128,9 +128,9 @@ namespace Thumbnails
         void expandStoryboard_Completed(object sender, EventArgs e)
         {
             // At the end of the expand animation, the scaled ThumbDisplay1 is handed over to the
-            // static Display rectangle. Display keeps its XAML top and height, and takes its width
-            // from the same _expansionFactor the animation used.
-            Canvas.SetLeft(Display, Canvas.GetLeft(ThumbDisplay1));
+            // static Display rectangle. Display keeps its XAML top and height, takes the left where
+            // the animation's translation ended, and its width from the same _expansionFactor.
+            Canvas.SetLeft(Display, Canvas.GetLeft(ThumbDisplay1) + ((ThumbDisplay1.RenderTransform as TransformGroup).Children[1] as TranslateTransform).X);
             Display.Width = ThumbDisplay1.ActualWidth * _expansionFactor;
             Display.Fill = ThumbDisplay1.Fill;
             Display.Opacity = 1.0;
@@ -299,7 +299,12 @@ namespace Thumbnails
 
         void _serviceClient_ValidateUserCompleted(object sender, Thumbnails.UserManagement.ValidateUserCompletedEventArgs e)
         {
-            // Result rethrows the call's error if the service call failed or was cancelled.
+            // Result rethrows the call's error if the service call failed, so the error is shown instead.
+            if (e.Error != null)
+            {
+                HtmlPage.Window.Alert(e.Error.Message);
+                return;
+            }
             var result = e.Result;
             if ( result.PasswordOk )
             {
@@ -316,7 +321,11 @@ namespace Thumbnails
         void _serviceClient_AddUserCompleted(object sender, Thumbnails.UserManagement.AddUserCompletedEventArgs e)
         {
             // A non-null result is a message for the user. A null result means the user was added.
-            if (e.Result != null)
+            if (e.Error != null)
+            {
+                HtmlPage.Window.Alert(e.Error.Message);
+            }
+            else if (e.Result != null)
             {
                 HtmlPage.Window.Alert(e.Result);
             }

@@ -42,6 +42,8 @@ namespace Thumbnails.Data
                 else
                 {
                     BitmapImage bmpImg = new BitmapImage();
+                    // Each read decodes the shared stream again, so it starts at its beginning.
+                    MediaSource.Position = 0;
                     bmpImg.SetSource(MediaSource);
                     return bmpImg;
                 }
