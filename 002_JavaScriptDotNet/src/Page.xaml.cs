@@ -173,8 +173,8 @@ namespace JavaScriptDotNet
         public override string ToString()
         {
             // The "R" format gives an RFC1123 string such as "Tue, 01 Jan 2008 12:00:00 GMT"
-            // without converting the local time.
-            return When.ToString("R");
+            // without converting the time, so the local time is converted to UTC first.
+            return When.ToUniversalTime().ToString("R");
         }
     }
 }
