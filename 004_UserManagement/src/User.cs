@@ -2,7 +2,7 @@ using System;
 
 namespace UserManagement
 {
-    public class User : Object
+    public class User
     {
         public String Name{get; set; }
         public String Password{get; set; }
@@ -24,11 +24,11 @@ namespace UserManagement
                 Password=splitted[1];
                 LastVisit= DateTime.Parse(splitted[2]);
             }
-            catch(ArgumentNullException never)
+            catch(ArgumentNullException)
             {
                 LastVisit=null;
             }
-            catch(FormatException error)
+            catch(FormatException)
             {
                 LastVisit=null;
             }

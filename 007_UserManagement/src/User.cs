@@ -15,7 +15,7 @@ namespace UserManagement
         {
             try 
             {
-                char[] delimiters = {'\x0009'} ;
+                char[] delimiters = {'\t'} ;
                 string[] values = line.Split(delimiters);
                 Name = values[0];
                 Password = values[1];
@@ -42,7 +42,7 @@ namespace UserManagement
 
         public void SetLastVisit()
         {
-            LastVisit = System.DateTime.Now;
+            LastVisit = DateTime.Now;
         }
 
         public override string ToString()
@@ -61,10 +61,10 @@ namespace UserManagement
         {
             if (object.Equals(user1, null)) {
                 return object.Equals(user2, null); 
-            };
+            }
             if (object.Equals(user2, null)) {
                 return object.Equals(user1, null);              
-            };
+            }
             return user1.Name == user2.Name && user1.Password == user2.Password;   
         }
 
