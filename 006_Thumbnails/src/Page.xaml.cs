@@ -159,7 +159,7 @@ namespace Thumbnails
                 }
                 // _expandedMedia is cleared before the fade starts, so the next selection is
                 // treated as a fresh expand.
-                FrameworkElement temp = _expandedMedia;
+                FrameworkElement collapsedMedia = _expandedMedia;
                 _expandedMedia = null;     
      
                 _fadeStoryboard = new Storyboard();
@@ -174,7 +174,7 @@ namespace Thumbnails
      
                 // Clicking the media that is already expanded only collapses it. Any other media
                 // goes on to expand in its place.
-                if (media == temp)
+                if (media == collapsedMedia)
                 {
                     // if we were clicked on the same media before, 
                     // and it was expanded, make the media collapse
@@ -190,7 +190,7 @@ namespace Thumbnails
             // row with a 10-pixel margin, so it measures about 780 x 380. A 120 x 80 thumbnail
             // (ratio 1.5) becomes 570 wide, with leftPosition (780 - 570) / 2 = 105 and
             // _expansionFactor 380 / 80 = 4.75.
-            double displayHeight = DisplayBackground.ActualHeight; ;
+            double displayHeight = DisplayBackground.ActualHeight;
             double displayWidth = displayHeight*imageRatio;
             double leftPosition = (DisplayBackground.ActualWidth - displayWidth)/2;
             _expansionFactor = DisplayBackground.ActualHeight / media.ActualHeight;
@@ -350,8 +350,7 @@ namespace Thumbnails
 
         private void LoginLink_Click(object sender, RoutedEventArgs e)
         {
-            EventArgs a = new EventArgs();
-            this.OnLoginClicked(a);
+            this.OnLoginClicked(new EventArgs());
         }
     }
 }

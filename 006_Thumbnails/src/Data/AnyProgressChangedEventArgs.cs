@@ -1,4 +1,3 @@
-using Thumbnails.Data;
 namespace Thumbnails.Data
 {
     public class AnyProgressChangedEventArgs : System.EventArgs

@@ -135,13 +135,13 @@ namespace Thumbnails.Data
             Exception lastError = null;
             try
             {
-                StreamResourceInfo res = new StreamResourceInfo(e.Result, null);
+                StreamResourceInfo zipResource = new StreamResourceInfo(e.Result, null);
                 IEnumerable<MediaEx> mediaInfos = e.UserState as IEnumerable<MediaEx>;
 
                 foreach (MediaEx mediaInfo in mediaInfos)
                 {
-                    StreamResourceInfo res2 = Application.GetResourceStream(res, mediaInfo.FileUri);
-                    mediaInfo.MediaSource = res2.Stream;
+                    StreamResourceInfo fileResource = Application.GetResourceStream(zipResource, mediaInfo.FileUri);
+                    mediaInfo.MediaSource = fileResource.Stream;
                     xmlMedias.Add(mediaInfo);
                 }
 
@@ -197,7 +197,7 @@ namespace Thumbnails.Data
                 HttpWebRequest httpRequest = WebRequest.Create(uriAddress) as HttpWebRequest;
                 httpRequest.Method = "GET";
 
-                IAsyncResult result = httpRequest.BeginGetResponse(new AsyncCallback(ResponseCallback), httpRequest);
+                httpRequest.BeginGetResponse(new AsyncCallback(ResponseCallback), httpRequest);
             }
         }
 
