@@ -6,11 +6,11 @@ using System.Windows.Input;
 
 namespace MediaInfo
 {
-    [TemplateVisualStateAttribute(Name = "DescriptionExpanded", GroupName = "DescriptionStates")]
+    [TemplateVisualState(Name = "DescriptionExpanded", GroupName = "DescriptionStates")]
     [TemplateVisualState(Name = "Normal", GroupName = "CommonStates")]
     [TemplateVisualState(Name = "MouseOver", GroupName = "CommonStates")]
     [TemplatePart(Name = "DescriptionPanel", Type = typeof(FrameworkElement))]
-    [TemplateVisualStateAttribute(Name = "DescriptionNormal", GroupName = "DescriptionStates")]
+    [TemplateVisualState(Name = "DescriptionNormal", GroupName = "DescriptionStates")]
     public class MediaInfoDisplay : Control
     {
         private const int SHORT_LENGTH = 30;
