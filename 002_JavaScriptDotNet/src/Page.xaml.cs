@@ -107,7 +107,7 @@ namespace JavaScriptDotNet
 
         private void SetTitleButton_Click(object sender, RoutedEventArgs e)
         {
-            ((ScriptObject) HtmlPage.Document).SetProperty("title", ValueTextBox.Text);
+            HtmlPage.Document.SetProperty("title", ValueTextBox.Text);
         }
 
         private void SetTopButton_Click(object sender, RoutedEventArgs e)
