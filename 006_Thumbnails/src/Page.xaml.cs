@@ -18,7 +18,7 @@ namespace Thumbnails
         private FrameworkElement _expandedMedia = null;
         private double _expansionFactor = 1;
         private Storyboard _fadeStoryboard = null;
-        private Thumbnails.Data.MediaInformationFile _mediaFile;
+        private MediaInformationFile _mediaFile;
         private UserManagementServiceClient _serviceClient = new UserManagementServiceClient();
         private int _flickrIndex = 1;
 
